@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class GlobalSettings
+{
+   public static bool useAudio;
+}

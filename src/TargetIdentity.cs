@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component that carries no data or behaviour.
+/// </summary>
+public class TargetIdentity : MonoBehaviour
+{
+    
+}
