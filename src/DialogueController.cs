@@ -53,6 +53,11 @@ public class DialogueController : MonoBehaviour
         _inputs.characterImage.sprite = image;
         _inputs.characterNameBox.text = name;
         _inputs.characterDialogueBox.text = text;
+
+        if (dialogueLines[_currentDialogueIndex].useAudio)
+        {
+            FindObjectOfType<AudioManager>().Play(dialogueLines[_currentDialogueIndex].audioSource);
+        }
     }
 
     public void StartDialogue()

@@ -49,7 +49,7 @@ public class EnemyMovement : MonoBehaviour
         switch (_id.attackType)
         {
             case EnemyIdentity.AttackTypes.Ram:
-                _enemyDir = FindObjectOfType<PlayerShipIdentity>().gameObject.transform.position.normalized;
+                _enemyDir = (FindObjectOfType<PlayerShipIdentity>().gameObject.transform.position - transform.position).normalized;
                 break;
         }
     }

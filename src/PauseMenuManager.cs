@@ -20,7 +20,7 @@ public class PauseMenuManager : MonoBehaviour
 
     public void SwitchState()
     {
-        pauseMenu.GetComponent<Animator>().SetBool("isOpen", isOpen);
         isOpen = !isOpen;
+        pauseMenu.GetComponent<Animator>().SetBool("isOpen", isOpen);
     }
 }

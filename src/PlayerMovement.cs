@@ -68,6 +68,11 @@ public class PlayerMovement : MonoBehaviour
 
     private void CheckMovementState()
     {
+        // Cleared each step, so isMoving says whether a key is held now.
+        _isMovingHorizontally = false;
+        _isMovingVertically = false;
+        isMoving = false;
+
         if (_playerInput.horizontalDirection != 0)
         {
             _isMovingHorizontally = true;

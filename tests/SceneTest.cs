@@ -1,8 +1,9 @@
-using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using Xunit;
 
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
 /// Each test starts from an empty scene and builds its objects as a scene would.
@@ -22,21 +23,38 @@ public abstract class SceneTest
     }
 
     /// <summary>
-    /// Sets a field, private [SerializeField] ones too, as the Inspector would.
+    /// Sets fields by name and value pairs, private [SerializeField] ones too, as the Inspector would.
     /// </summary>
-    protected static T Set<T>(T target, string field, object value)
+    protected static T Set<T>(T target, params object[] pairs)
     {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
+        for (int i = 0; i < pairs.Length; i += 2)
         {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (info != null)
-            {
-                info.SetValue(target, value);
-                return target;
-            }
+            target.GetType().GetField((string)pairs[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .SetValue(target, pairs[i + 1]);
         }
 
-        throw new MissingFieldException(field);
+        return target;
+    }
+
+    protected static AudioManager Audio(params string[] names)
+    {
+        var audio = Add<AudioManager>("Audio");
+        audio.sounds = names.Append("Theme").Select(name => new AudioFile { clipName = name, clip = new AudioClip(name) }).ToArray();
+        return audio;
+    }
+
+    protected static Camera MainCamera()
+    {
+        var camera = Add<Camera>("Main Camera");
+        camera.transform.position = new Vector3(0, 0, -10);
+        return camera;
+    }
+
+    protected static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.Equal(expected.x, actual.x, 2);
+        Assert.Equal(expected.y, actual.y, 2);
+        Assert.Equal(expected.z, actual.z, 2);
     }
 
     /// <summary>
