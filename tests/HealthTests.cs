@@ -36,4 +36,41 @@ public class HealthTests : SceneTest
         Engine.Run(0.2f);
         Assert.Equal(Color.white, target.GetComponent<SpriteRenderer>().color);
     }
+
+    [Fact]
+    public void ACollisionWithoutDamageChangesNothing()
+    {
+        HealthController target = Target(3);
+        GameObject rock = Add<Rigidbody2D>("Rock", 5).gameObject;
+        rock.AddComponent<CircleCollider2D>();
+        Engine.Step();
+        rock.transform.position = Vector3.zero;
+        Engine.Step();
+        Assert.Equal(3, target.currentHealth);
+        Assert.Equal(Color.white, target.GetComponent<SpriteRenderer>().color);
+    }
+
+    [Fact]
+    public void AtZeroItLeavesItsBrokenStateCountsTheTutorialDownAndGoes()
+    {
+        HealthController target = Target(1);
+        target.transform.position = new Vector3(0, 1);
+        GameObject broken = Engine.Prefab("Broken");
+        broken.AddComponent<TargetIdentity>();
+        GameObject particles = Engine.Prefab("Particles");
+        particles.AddComponent<ParticleSystem>();
+        Set(target, "brokenStateObject", broken, "brokenStateParticleSystem", particles, "objectType", HealthController.ObjectType.TutorialTarget);
+        var tutorial = Add<TutorialController>("Tutorial");
+        tutorial.targetsToDestroy = 2;
+        GameObject projectile = Projectile(1);
+        Engine.Step();
+        projectile.transform.position = new Vector3(0, 1);
+        Engine.Step();
+        Assert.False(target);
+        Assert.Equal(1, tutorial.targetsToDestroy);
+        ParticleSystem played = Object.FindObjectOfType<ParticleSystem>();
+        Assert.True(played.isPlaying);
+        Near(new Vector2(0, 1), played.transform.position);
+        Near(new Vector2(0, 1), Object.FindObjectOfType<TargetIdentity>().transform.position);
+    }
 }
