@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// Does the engine's part, as a scene would: builds the tutorial level from the real components,
@@ -18,7 +19,6 @@ public static class Program
     private static GameObject _ship;
     private static TutorialController _tutorial;
     private static DoorController[] _doors;
-    private static HealthController[] _targets;
     private static CameraController _camera;
     private static Animator _window;
     private static Animator _pauseMenu;
@@ -27,18 +27,17 @@ public static class Program
 
     public static void Main()
     {
-        Console.SetOut(new DropRepeats(Console.Out));
+        Console.SetOut(new DropRepeats { output = Console.Out });
         SceneManager.sceneLoaded += OnSceneLoaded;
         SceneManager.LoadScene("Tutorial");
         Engine.Step();
-
         Wait(1.5f, "the dialogue opens");
-        foreach (string state in new[] { "opened", "closed" })
+        foreach (string state in new[] { "opens", "closes" })
         {
             Input.Press(KeyCode.Escape);
             Engine.Step();
             Input.Release(KeyCode.Escape);
-            Wait(0.1f, $"Escape pressed, pause menu {state}");
+            Wait(0.1f, "Escape pressed: the pause menu " + state);
         }
 
         Fly(4, "at the first door");
@@ -50,7 +49,7 @@ public static class Program
         Until(() => _ship.GetComponent<Rigidbody2D>().velocity.x < 0.1f, null);
         Input.Release(KeyCode.S);
         Input.Press(KeyCode.Mouse0);
-        foreach (HealthController target in _targets)
+        while (Object.FindObjectOfType<HealthController>() is HealthController target)
         {
             Until(() => target == null, target.transform.position);
             Show("a target broken");
@@ -59,7 +58,6 @@ public static class Program
         Input.Release(KeyCode.Mouse0);
         Wait(0.5f, "the shooting tutorial ended");
         Fly(33, "past the third door");
-        Input.Release(KeyCode.W);
         Until(() => _done, null);
     }
 
@@ -72,37 +70,31 @@ public static class Program
         }
         else if (scene.name == "Loading Screen")
         {
-            new GameObject("Loader").AddComponent<LoadingSceneTrigger>();
+            Add<LoadingSceneTrigger>("Loader", 0);
         }
         else
         {
-            Console.WriteLine($"\"{scene.name}\" has no scripts here; the example ends.");
+            Console.WriteLine("It has no scripts here: the example ends.");
             _done = true;
         }
     }
 
     private static void BuildTutorial()
     {
-        var camera = Add<Camera>("Main Camera", 0, 0);
+        var camera = Add<Camera>("Main Camera", 0);
         camera.transform.position = new Vector3(0, 0, -10);
         _camera = Set(camera.gameObject.AddComponent<CameraController>(), "moveSmoothing", 0.1f, "zoomSmoothing", 0.1f, "zoom", 5f);
-        var audio = Add<AudioManager>("Audio", 0, 0);
+        var audio = Add<AudioManager>("Audio", 0);
         audio.sounds = new[] { "Theme", "Move", "Shoot", "Explosion", "Voice" }
             .Select(name => new AudioFile { clipName = name, clip = new AudioClip(name), isLooping = name == "Theme" }).ToArray();
         Set(audio, "themePlayDelay", 0.5f);
-
         Set(Add<ConstantRotation>("Spinner", 15, 5), "force", 90f);
-        var enemy = Add<EnemyMovement>("Enemy", 10, -40);
-        enemy.maxSpeed = 1;
-        enemy.accel = 2;
-        enemy.gameObject.AddComponent<EnemyIdentity>().attackType = EnemyIdentity.AttackTypes.Ram;
-        enemy.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
+        GameObject enemy = Set(Add<EnemyMovement>("Enemy", 10, -40), "maxSpeed", 1f, "accel", 2f).gameObject;
+        enemy.AddComponent<EnemyIdentity>().attackType = EnemyIdentity.AttackTypes.Ram;
+        enemy.AddComponent<Rigidbody2D>().gravityScale = 0;
 
         GameObject explosion = Engine.Prefab("Explosion");
-        var blast = explosion.AddComponent<ExplosionScript>();
-        blast.lifeTime = 0.5f;
-        blast.explosionSound = "Explosion";
-        blast.useAudio = true;
+        Set(explosion.AddComponent<ExplosionScript>(), "lifeTime", 0.5f, "explosionSound", "Explosion", "useAudio", true);
         GameObject projectile = Engine.Prefab("Projectile");
         projectile.AddComponent<Rigidbody2D>();
         projectile.AddComponent<CircleCollider2D>().radius = 0.2f;
@@ -110,37 +102,30 @@ public static class Program
         projectile.AddComponent<ProjectileExplosionHandler>().explosionObject = explosion;
         projectile.AddComponent<DealDamageOnCollision>().damageAmount = 1;
 
-        _ship = Add<PlayerShipIdentity>("Ship", 0, 0).gameObject;
+        _ship = Add<PlayerShipIdentity>("Ship", 0).gameObject;
         _ship.AddComponent<Rigidbody2D>().gravityScale = 0;
         _ship.AddComponent<CircleCollider2D>();
         _ship.AddComponent<PlayerMovementInput>().recieveInput = true;
-        var movement = _ship.AddComponent<PlayerMovement>();
-        movement.maxSpeed = 5;
-        movement.acceleration = 10;
+        Set(_ship.AddComponent<PlayerMovement>(), "maxSpeed", 5f, "acceleration", 10f);
         var gun = new GameObject("Gun").transform;
         gun.parent = _ship.transform;
         gun.localPosition = new Vector3(0, 1);
-        var shooting = _ship.AddComponent<PlayerShooting>();
-        Set(shooting, "shootPos", gun, "projectile", projectile, "projectileInitialForce", 15f);
-        shooting.firingInterval = 0.25f;
-        var shipAudio = _ship.AddComponent<PlayerAudioManager>();
-        shipAudio.moveSound = "Move";
-        shipAudio.shootSound = "Shoot";
-        shooting.eOnShot = new UnityEvent();
+        var shooting = Set(_ship.AddComponent<PlayerShooting>(), "shootPos", gun, "projectile", projectile,
+            "projectileInitialForce", 15f, "firingInterval", 0.25f, "eOnShot", new UnityEvent());
+        var shipAudio = Set(_ship.AddComponent<PlayerAudioManager>(), "moveSound", "Move", "shootSound", "Shoot");
         shooting.eOnShot.AddListener(shipAudio.OnShot);
 
-        _window = Add<Animator>("Dialogue Window", 0, 0);
-        var inputs = Add<DialogueInputs>("Tutorial", 0, 0);
-        inputs.characterImage = Add<Image>("Portrait", 0, 0);
-        inputs.characterNameBox = Add<TextMeshProUGUI>("Name", 0, 0);
-        inputs.characterDialogueBox = _text = Add<TextMeshProUGUI>("Text", 0, 0);
+        _window = Add<Animator>("Dialogue Window", 0);
+        var inputs = Add<DialogueInputs>("Tutorial", 0);
+        inputs.characterImage = Add<Image>("Portrait", 0);
+        inputs.characterNameBox = Add<TextMeshProUGUI>("Name", 0);
+        inputs.characterDialogueBox = _text = Add<TextMeshProUGUI>("Text", 0);
         var dialogue = inputs.gameObject.AddComponent<DialogueController>();
-        string[] texts =
+        dialogue.dialogueLines = new[]
         {
-            "Welcome aboard, pilot.", "Fly toward the mouse.", "Open the door ahead.", "W and S thrust, A and D strafe.",
-            "Keep going.", "Shoot the targets!", "Hold the fire key.", "Well done.", "Fly on to the exit."
-        };
-        dialogue.dialogueLines = texts.Select((text, i) => new DialogueLine
+            "Welcome aboard, pilot.", "Your ship flies toward the mouse.", "Fly through the door.", "W and S thrust, A and D strafe.",
+            "Keep going.", "Shoot the targets!", "Hold the fire key.", "Well done.", "On to the exit."
+        }.Select((text, i) => new DialogueLine
         {
             characterSprite = new Sprite("Captain"), characterName = "Captain", dialogueText = text,
             autoContinue = i % 3 != 2, lengh = 1.5f, useAudio = i == 5, audioSource = "Voice"
@@ -151,47 +136,35 @@ public static class Program
 
         _doors = new[] { 4, 10, 28 }.Select(x =>
         {
-            var door = Add<DoorController>("Door", x, 0);
+            var door = Add<DoorController>("Door", x);
             door.gameObject.AddComponent<SpriteRenderer>().sprite = new Sprite("Door locked");
-            door.unlockedSprite = new Sprite("Door unlocked");
-            door.isUnlocked = true;
-            door.openPosition = new Vector2(x, 2.5f);
-            door.moveSpeed = 5;
+            Set(door, "unlockedSprite", new Sprite("Door unlocked"), "isUnlocked", true, "openPosition", new Vector2(x, 2.5f), "moveSpeed", 5f);
             Trigger<DoorTrigger>(x - 1, 2).targetDoor = door;
             return door;
         }).ToArray();
         Set(_tutorial, "firstDoor", _doors[0], "secondDoor", _doors[1], "thirdDoor", _doors[2]);
-        var parts = new[] { (7, TutorialController.TutorialTriggerenum.CloseFirstDoor),
-            (13, TutorialController.TutorialTriggerenum.CloseSecondDoor),
-            (17, TutorialController.TutorialTriggerenum.BeginMovementTutorial),
-            (21, TutorialController.TutorialTriggerenum.BeginShootingTutorial),
-            (32, TutorialController.TutorialTriggerenum.CloseFourthDoor) };
-        foreach ((int x, TutorialController.TutorialTriggerenum part) in parts)
+        foreach ((int x, int part) in new[] { (7, 0), (13, 1), (17, 2), (21, 3), (32, 5) })
         {
-            Trigger<TutorialTrigger>(x, 1).targetTrigger = part;
+            Trigger<TutorialTrigger>(x, 1).targetTrigger = (TutorialController.TutorialTriggerenum)part;
         }
 
-        var zone = Trigger<CameraChangeTrigger>(19, 1);
-        zone.targetMode = CameraController.CameraMode.MiddleToPlayer;
-        zone.targetZoom = 7;
-
-        _targets = new[] { 3f, -3f }.Select(y =>
+        Set(Trigger<CameraChangeTrigger>(19, 1), "targetMode", CameraController.CameraMode.MiddleToPlayer, "targetZoom", 7f);
+        foreach (float y in new[] { 3f, -3f })
         {
             var target = Add<HealthController>("Target", 25, y);
             Set(target, "inititalHealth", 2, "objectType", HealthController.ObjectType.TutorialTarget);
             target.gameObject.AddComponent<CircleCollider2D>();
             target.gameObject.AddComponent<SpriteRenderer>();
             target.gameObject.AddComponent<DamageFlashScript>();
-            return target;
-        }).ToArray();
+        }
 
-        _pauseMenu = Add<Animator>("Pause Menu", 0, 0);
-        Set(Add<PauseMenuManager>("Pause", 0, 0), "pauseKeyCodes", new[] { KeyCode.Escape }).pauseMenu = _pauseMenu.gameObject;
-        Add<SceneTransitionController>("Transition", 0, 0).transitionAnimator = Add<Animator>("Fade", 0, 0);
-        Add<LoadingSceneManager>("Loading", 0, 0);
+        _pauseMenu = Add<Animator>("Pause Menu", 0);
+        Set(Add<PauseMenuManager>("Pause", 0), "pauseKeyCodes", new[] { KeyCode.Escape }, "pauseMenu", _pauseMenu.gameObject);
+        Add<SceneTransitionController>("Transition", 0).transitionAnimator = Add<Animator>("Fade", 0);
+        Add<LoadingSceneManager>("Loading", 0);
     }
 
-    private static T Add<T>(string name, float x, float y) where T : Component, new()
+    private static T Add<T>(string name, float x, float y = 0) where T : Component, new()
     {
         var obj = new GameObject(name);
         obj.transform.position = new Vector3(x, y);
@@ -200,7 +173,7 @@ public static class Program
 
     private static T Trigger<T>(float x, float radius) where T : Component, new()
     {
-        var component = Add<T>(typeof(T).Name, x, 0);
+        var component = Add<T>(typeof(T).Name, x);
         var area = component.gameObject.AddComponent<CircleCollider2D>();
         area.radius = radius;
         area.isTrigger = true;
@@ -214,7 +187,7 @@ public static class Program
     {
         for (int i = 0; i < pairs.Length; i += 2)
         {
-            target.GetType().GetField((string)pairs[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            typeof(T).GetField((string)pairs[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .SetValue(target, pairs[i + 1]);
         }
 
@@ -225,6 +198,7 @@ public static class Program
     {
         Input.Press(KeyCode.W);
         Until(() => _ship.transform.position.x >= x, new Vector2(x + 5, 0));
+        Input.Release(KeyCode.W);
         Show(step);
     }
 
@@ -246,7 +220,7 @@ public static class Program
                 throw new TimeoutException("The level did not get on.");
             }
 
-            if (aim.HasValue && Camera.main)
+            if (aim.HasValue)
             {
                 Input.mousePosition = Camera.main.WorldToScreenPoint(aim.Value);
             }
@@ -260,37 +234,31 @@ public static class Program
     /// </summary>
     private static void Show(string step)
     {
-        Transform camera = _camera.transform;
         object mode = typeof(CameraController).GetField("currentMode", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_camera);
-        var sounds = UnityEngine.Object.FindObjectOfType<AudioManager>().sounds.Where(s => s.source.isPlaying);
+        var sounds = Object.FindObjectOfType<AudioManager>().sounds.Where(s => s.source.isPlaying).Select(s => s.clipName);
         Console.WriteLine($"== {step} (t = {Time.time:0.00} s, scene \"{SceneManager.GetActiveScene().name}\")");
         Console.WriteLine($"   dialogue: {(_window.GetBool("isOpen") ? $"\"{_text.text}\"" : "closed")}; ship at {_ship.transform.position}");
         Console.WriteLine("   doors: " + string.Join(", ", _doors.Select(d => $"{(Vector2)d.transform.position} {(d.isUnlocked ? "unlocked" : "locked")}")));
-        Console.WriteLine($"   camera: {mode} at {camera.position}, zoom {Camera.main.orthographicSize:0.00}");
-        Console.WriteLine($"   targets left: {_tutorial.targetsToDestroy}; sounds playing: {string.Join(" ", sounds.Select(s => s.clipName))}; " +
+        Console.WriteLine($"   camera: {mode} at {_camera.transform.position}, zoom {Camera.main.orthographicSize:0.00}");
+        Console.WriteLine($"   targets left: {_tutorial.targetsToDestroy}; sounds playing: {string.Join(" ", sounds)}; " +
                           $"pause menu {(_pauseMenu.GetBool("isOpen") ? "open" : "closed")}");
     }
 
     /// <summary>
-    /// Drops a log line that repeats the one before, as the ship's sound checks log every step.
+    /// Drops a log line that repeats the one before, as the ship's sound check logs every step.
     /// </summary>
     private class DropRepeats : TextWriter
     {
-        private readonly TextWriter _out;
+        public TextWriter output;
         private string _last;
 
-        public DropRepeats(TextWriter output)
-        {
-            _out = output;
-        }
-
-        public override Encoding Encoding => _out.Encoding;
+        public override Encoding Encoding => output.Encoding;
 
         public override void WriteLine(string value)
         {
             if (value != _last)
             {
-                _out.WriteLine(value);
+                output.WriteLine(value);
             }
 
             _last = value;

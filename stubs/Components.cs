@@ -158,13 +158,8 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Mouse0,
-        Mouse1,
-        Space,
         Escape,
-        Return,
-        P,
         W,
         A,
         S,
@@ -225,7 +220,7 @@ namespace UnityEngine
             Math.Clamp((GetKey(positive) ? 1 : 0) - (GetKey(negative) ? 1 : 0), -1, 1);
     }
 
-    public class Camera : Behaviour
+    public class Camera : Component
     {
         private const float ScreenWidth = 800;
         private const float ScreenHeight = 600;
@@ -249,7 +244,7 @@ namespace UnityEngine
         }
     }
 
-    public class Animator : Behaviour
+    public class Animator : Component
     {
         private readonly Dictionary<int, bool> _values = new Dictionary<int, bool>();
 
@@ -289,7 +284,7 @@ namespace UnityEngine
         }
     }
 
-    public class AudioSource : Behaviour
+    public class AudioSource : Component
     {
         public AudioClip clip;
         public float volume = 1;

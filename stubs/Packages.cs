@@ -71,7 +71,7 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.UI
 {
-    public class Image : Behaviour
+    public class Image : Component
     {
         public Sprite sprite;
     }
@@ -79,7 +79,7 @@ namespace UnityEngine.UI
 
 namespace TMPro
 {
-    public class TextMeshProUGUI : Behaviour
+    public class TextMeshProUGUI : Component
     {
         public string text;
     }
