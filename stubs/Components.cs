@@ -307,9 +307,7 @@ namespace UnityEngine
 
     public class AsyncOperation
     {
-        private bool _allowSceneActivation = true;
-
-        internal string sceneName;
+        internal readonly string sceneName;
 
         internal AsyncOperation(string sceneName)
         {
@@ -320,17 +318,12 @@ namespace UnityEngine
         public float progress => isDone ? 1 : 0.9f;
         public bool isDone { get; internal set; }
 
+        /// <summary>
+        /// The scene loads at the end of the frame while its activation is allowed.
+        /// </summary>
         public bool allowSceneActivation
         {
-            get => _allowSceneActivation;
-            set
-            {
-                _allowSceneActivation = value;
-                if (value || SceneManagement.SceneManager.pending == this)
-                {
-                    SceneManagement.SceneManager.pending = value ? this : null;
-                }
-            }
+            set => SceneManagement.SceneManager.pending = value ? this : null;
         }
     }
 
