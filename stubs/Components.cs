@@ -123,7 +123,12 @@ namespace UnityEngine
                 bool began = !_touching.Contains((a, b));
                 if (a.isTrigger || b.isTrigger)
                 {
-                    Tell(a, b, began ? "OnTriggerEnter2D" : null, "OnTriggerStay2D");
+                    if (began)
+                    {
+                        Tell(a, b, "OnTriggerEnter2D");
+                    }
+
+                    Tell(a, b, "OnTriggerStay2D");
                 }
                 else if (began)
                 {
@@ -143,16 +148,10 @@ namespace UnityEngine
             _touching = now;
         }
 
-        private static void Tell(Collider2D a, Collider2D b, params string[] messages)
+        private static void Tell(Collider2D a, Collider2D b, string message)
         {
-            foreach (string message in messages)
-            {
-                if (message != null)
-                {
-                    Engine.SendTo(a.gameObject, message, b);
-                    Engine.SendTo(b.gameObject, message, a);
-                }
-            }
+            Engine.SendTo(a.gameObject, message, b);
+            Engine.SendTo(b.gameObject, message, a);
         }
     }
 
