@@ -54,6 +54,7 @@ public class DialogueController : MonoBehaviour
         _inputs.characterNameBox.text = name;
         _inputs.characterDialogueBox.text = text;
 
+        // audioSource names an entry of the scene's AudioManager.
         if (dialogueLines[_currentDialogueIndex].useAudio)
         {
             FindObjectOfType<AudioManager>().Play(dialogueLines[_currentDialogueIndex].audioSource);
