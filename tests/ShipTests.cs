@@ -55,8 +55,8 @@ public class ShipTests : SceneTest
         Engine.Step();
         ship.GetComponent<PlayerMovementInput>().recieveInput = false;
         Input.Release(KeyCode.RightArrow);
-        Engine.Step();
-        Near(new Vector2(0.8f, -0.6f) * 5 * 0.02f, ship.GetComponent<Rigidbody2D>().velocity);
+        Engine.Run(0.04f);
+        Near(new Vector2(0.8f, -0.6f) * 5 * 0.04f, ship.GetComponent<Rigidbody2D>().velocity);
     }
 
     [Fact]
