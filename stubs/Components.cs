@@ -186,9 +186,9 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) => WentDown.Contains(key);
 
-        public static float GetAxisRaw(string axisName) => axisName == "Horizontal"
+        public static float GetAxisRaw(string axisName) => Math.Clamp(axisName == "Horizontal"
             ? Axis(KeyCode.A, KeyCode.D) + Axis(KeyCode.LeftArrow, KeyCode.RightArrow)
-            : Axis(KeyCode.S, KeyCode.W) + Axis(KeyCode.DownArrow, KeyCode.UpArrow);
+            : Axis(KeyCode.S, KeyCode.W) + Axis(KeyCode.DownArrow, KeyCode.UpArrow), -1, 1);
 
         public static void Press(KeyCode key)
         {
@@ -215,8 +215,7 @@ namespace UnityEngine
             mousePosition = Vector3.zero;
         }
 
-        private static float Axis(KeyCode negative, KeyCode positive) =>
-            Math.Clamp((GetKey(positive) ? 1 : 0) - (GetKey(negative) ? 1 : 0), -1, 1);
+        private static float Axis(KeyCode negative, KeyCode positive) => (GetKey(positive) ? 1 : 0) - (GetKey(negative) ? 1 : 0);
     }
 
     public class Camera : Component
