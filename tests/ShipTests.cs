@@ -39,7 +39,7 @@ public class ShipTests : SceneTest
         Near(new Vector2(0.6f, 0.8f), ship.transform.up);
         Vector2 velocity = ship.GetComponent<Rigidbody2D>().velocity;
         Near(new Vector2(0.6f, 0.8f), velocity.normalized);
-        Assert.InRange(velocity.magnitude, 2, 2 + 10 * 0.02f + 0.001f);
+        Assert.InRange(velocity.magnitude, 2, 2 + 10 * Time.fixedDeltaTime + 0.001f);
         Assert.True(movement.isMoving);
         Input.Release(KeyCode.W);
         Engine.Run(0.04f);
@@ -138,7 +138,7 @@ public class ShipTests : SceneTest
         Vector2 toShip = new Vector2(-10, 5).normalized;
         Vector2 velocity = enemies[0].GetComponent<Rigidbody2D>().velocity;
         Near(toShip, velocity.normalized);
-        Assert.InRange(velocity.magnitude, 1, 1 + 10 * 0.02f + 0.001f);
+        Assert.InRange(velocity.magnitude, 1, 1 + 10 * Time.fixedDeltaTime + 0.001f);
         Near(toShip, enemies[0].transform.up);
         Near(Vector2.zero, enemies[1].GetComponent<Rigidbody2D>().velocity);
     }
